@@ -17,7 +17,7 @@ public static class Host {
 			try {
 				Run (line);
 			} catch (Exception e) {
-				Console.WriteLine (e);
+				Console.WriteLine (e.Message);
 			}
 		}
 	}
@@ -41,12 +41,7 @@ public static class Host {
 			}
 			break;
 		case "press":
-			GameObject button = GameObject.Find (w[1]);
-			if (button == null) {
-				Console.WriteLine ("no active object " + w[1]);
-			} else {
-				button.SendMessage (w[2], w.Length > 3 ? Value (w[3]) : null);
-			}
+			Named (w[1], true).SendMessage (w[2], w.Length > 3 ? Value (w[3]) : null);
 			break;
 		case "mouse":
 			Input.mousePosition = new Vector3 (Number (w[1]), Number (w[2]), 0);
@@ -124,9 +119,13 @@ public static class Host {
 		return bool.TryParse (text, out flag) ? (object)flag : text;
 	}
 
-	// Any object of the scene, hidden ones too.
-	static GameObject Named (string name) {
-		return Engine.Objects.First (g => g.name == name);
+	// The object of that name, hidden ones too unless active is asked for.
+	static GameObject Named (string name, bool active = false) {
+		GameObject found = Engine.Objects.FirstOrDefault (g => g.name == name && (g.activeInHierarchy || !active));
+		if (found == null) {
+			throw new ArgumentException ("no " + (active ? "active " : "") + "object " + name);
+		}
+		return found;
 	}
 
 	static void Show (GameObject g) {
