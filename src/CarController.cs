@@ -478,6 +478,15 @@ private Texture2D handleTexture;
 		isGameOver = val;
 	}
 
+	// A box the car touches (a trigger named Box<n>) is handed to the Controller, which loads it.
+	void OnTriggerEnter (Collider other)
+	{
+		if (other.gameObject.name.StartsWith ("Box"))
+		{
+			((Controller)FindObjectOfType(typeof(Controller))).SendMessage("loadBoxes", int.Parse(other.gameObject.name.Substring(3)));
+		}
+	}
+
 
     /// <summary>
     /// These helpers only look at the first touch.

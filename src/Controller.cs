@@ -54,6 +54,7 @@ public class Controller: MonoBehaviour
 		GameManager.Instance.pauseStatus = false;
 		GameManager.Instance.gameoverStatus = false;
 		GameManager.Instance.startTimer = false;
+		GameManager.Instance.isTheifCaught = false;
 		SetCurrentCamera ();
 		GameManager.Instance.numBoxes = 0;
 
@@ -120,11 +121,13 @@ public class Controller: MonoBehaviour
 				GameObject.Find ("FuelSound").audio.Play ();
 			}
 		}
+		StartCoroutine (CheckTaskCompletion ());
 	}
 
 	IEnumerator hideHelpScreen ()
 	{
 		animateDialog (helpScreen, new Vector3 (-8.7f, 0f, 2f));
+		((CarController)FindObjectOfType (typeof(CarController))).isGameStarted (true);
 
 		GameManager.Instance.pauseStatus = false;
 
@@ -269,8 +272,8 @@ public class Controller: MonoBehaviour
 			gameOverText.SetActive (false);
 			pauseText.SetActive (false);
 			resumeBtnObj.SetActive (false);
-			// currentLevel was already raised by gameWin.
-			if(GameManager.Instance.currentLevel == 6){
+			// currentLevel was already raised by gameWin, so 7 means the last level, 6, was won.
+			if(GameManager.Instance.currentLevel == 7){
 				nextLevelBtn.SetActive (false);
 			}
 		} else if (gameStatus == "pause") {
@@ -416,10 +419,14 @@ public class Controller: MonoBehaviour
 	IEnumerator stopEnvironment ()
 	{
 		Debug.Log ("Stop Environment called!");
-		// Freezes physics and scaled time, including WaitForSeconds.
+		// Freezes physics and scaled time, including WaitForSeconds, so the audio waits one second
+		// of real time; a resume before then leaves it running.
 		Time.timeScale = 0f;
-		yield return new WaitForSeconds(1f);
-		AudioListener.pause = true;
+		float pauseAudioAt = Time.realtimeSinceStartup + 1f;
+		while (Time.realtimeSinceStartup < pauseAudioAt) {
+			yield return null;
+		}
+		AudioListener.pause = Time.timeScale == 0f;
 	}
 
 	void resumeEnvironment ()	{

@@ -109,9 +109,10 @@ namespace UnityEngine
 
 		public Vector3 eulerAngles {
 			get {
+				double sinY = 2 * (x * z + w * y), cosY = 1 - 2 * (x * x + y * y);
 				return new Vector3 (
-					Degrees (Math.Asin (Math.Max (-1, Math.Min (1, 2 * (w * x - y * z))))),
-					Degrees (Math.Atan2 (2 * (x * z + w * y), 1 - 2 * (x * x + y * y))),
+					Degrees (Math.Atan2 (2 * (w * x - y * z), Math.Sqrt (sinY * sinY + cosY * cosY))),
+					Degrees (Math.Atan2 (sinY, cosY)),
 					Degrees (Math.Atan2 (2 * (x * y + w * z), 1 - 2 * (x * x + z * z))));
 			}
 		}
