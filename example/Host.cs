@@ -90,7 +90,11 @@ public static class Host {
 			Application.platform = (RuntimePlatform)int.Parse (w[1]);
 			break;
 		case "show":
-			Show (Named (w[1]));
+			if (w[1] == "GameManager") {
+				Console.WriteLine ("GameManager: " + Fields (GameManager.Instance));
+			} else {
+				Show (Named (w[1]));
+			}
 			break;
 		default:
 			Console.WriteLine ("unknown command " + w[0]);
@@ -131,11 +135,15 @@ public static class Host {
 	static void Show (GameObject g) {
 		Console.WriteLine (g.name + ": activeSelf " + g.activeSelf + ", activeInHierarchy " + g.activeInHierarchy + ", tag " + g.tag);
 		foreach (Component c in g.GetComponents (typeof (Component))) {
-			Type type = c.GetType ();
-			var fields = type.GetFields (BindingFlags.Public | BindingFlags.Instance).Select (f => f.Name + " " + Text (f.GetValue (c)));
-			var properties = type.GetProperties (BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly).Select (p => p.Name + " " + Text (p.GetValue (c)));
-			Console.WriteLine ("  " + type.Name + ": " + string.Join (", ", fields.Concat (properties)));
+			Console.WriteLine ("  " + c.GetType ().Name + ": " + Fields (c));
 		}
+	}
+
+	static string Fields (object o) {
+		Type type = o.GetType ();
+		var fields = type.GetFields (BindingFlags.Public | BindingFlags.Instance).Select (f => f.Name + " " + Text (f.GetValue (o)));
+		var properties = type.GetProperties (BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly).Select (p => p.Name + " " + Text (p.GetValue (o)));
+		return string.Join (", ", fields.Concat (properties));
 	}
 
 	static string Text (object value) {
