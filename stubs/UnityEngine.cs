@@ -504,11 +504,6 @@ namespace UnityEngine
 			colors[property] = color;
 		}
 
-		public Color32 GetColor (string property)
-		{
-			return colors[property];
-		}
-
 		public override string ToString ()
 		{
 			return name + "{" + string.Join (" ", colors.Select (c => c.Key + "=" + c.Value)) + (mainTexture == null ? "" : " texture=" + mainTexture) + "}";
@@ -648,7 +643,6 @@ namespace UnityEngine
 		public static float deltaTime, timeScale = 1;
 		internal static double scaled, real, levelStart;
 
-		public static float time { get { return (float)scaled; } }
 		public static float timeSinceLevelLoad { get { return (float)(scaled - levelStart); } }
 		public static float realtimeSinceStartup { get { return (float)real; } }
 	}
