@@ -163,6 +163,12 @@ public class CarController : MonoBehaviour {
             if (platform == 0 || platform == 7)
             {
                 ray = hcamera.ScreenPointToRay(Input.mousePosition);
+                // A pedal is let go wherever the button is released, on it or off it.
+                if (Input.GetMouseButtonUp(0))
+                {
+                    apply_brakes = false;
+                    apply_gas = false;
+                }
                 if (Physics.Raycast(ray, out hit))
                 {
                     if (Input.GetMouseButton(0) && hit.collider.gameObject.name == "Gas")
@@ -373,7 +379,9 @@ public class CarController : MonoBehaviour {
                 GetCollider(1).brakeTorque = brake;
                 GetCollider(2).brakeTorque = brake;
                 GetCollider(3).brakeTorque = brake;
-                // Rear drive is cut while braking so brake and motor torque do not fight.
+                // Drive is cut while braking so brake and motor torque do not fight.
+                GetCollider(0).motorTorque = 0;
+                GetCollider(1).motorTorque = 0;
                 GetCollider(2).motorTorque = 0;
                 GetCollider(3).motorTorque = 0;
 
@@ -467,6 +475,8 @@ private Texture2D handleTexture;
 		GetCollider(1).brakeTorque = rigidbody.mass * 0.9f;
 		GetCollider(2).brakeTorque = rigidbody.mass * 0.9f;
 		GetCollider(3).brakeTorque = rigidbody.mass * 0.9f;
+		GetCollider(0).motorTorque = 0f;
+		GetCollider(1).motorTorque = 0f;
 		GetCollider(2).motorTorque = 0f;
 		GetCollider(3).motorTorque = 0f;
 	}

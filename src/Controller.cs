@@ -292,7 +292,7 @@ public class Controller: MonoBehaviour
 		// Time must run again before the slide-out tween can move.
 		Time.timeScale = 1f;
 		AudioListener.pause = false;
-		iTween.MoveTo (dialogBox, iTween.Hash ("position", new Vector3 (-8f, dialogBox.transform.position.y, dialogBox.transform.position.z), "easeType", "islocal", true, iTween.EaseType.easeOutBack, "time", .5f, "onComplete", "resetFinalDialog", "oncompletetarget", this.gameObject));
+		iTween.MoveTo (dialogBox, iTween.Hash ("position", new Vector3 (-8f, dialogBox.transform.position.y, dialogBox.transform.position.z), "easeType", iTween.EaseType.easeOutBack, "islocal", true, "time", .5f, "onComplete", "resetFinalDialog", "oncompletetarget", this.gameObject));
 	}
 
 	void mainMenuBtn ()

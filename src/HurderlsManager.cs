@@ -69,13 +69,13 @@ public class HurderlsManager : MonoBehaviour {
 			gameObject.transform.Rotate (Vector3.up, 2.5f);
 			break;
 		case Rotate.z:
-			gameObject.transform.Rotate (gameObject.transform.localEulerAngles.x, gameObject.transform.localEulerAngles.y, 4f);
+			gameObject.transform.Rotate (0f, 0f, 4f);
 			break;
 		case Rotate.y:
-			gameObject.transform.Rotate (gameObject.transform.localEulerAngles.x, 4f, gameObject.transform.localEulerAngles.z);				
+			gameObject.transform.Rotate (0f, 4f, 0f);				
 			break;
 		case Rotate.x: 
-			gameObject.transform.Rotate (4f, gameObject.transform.localEulerAngles.y, gameObject.transform.localEulerAngles.z);
+			gameObject.transform.Rotate (4f, 0f, 0f);
 			break;
 		default:
 			break;

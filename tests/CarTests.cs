@@ -22,7 +22,9 @@ public class CarTests : Scene {
 		Assert.Equal (39f, Wheel ("RL").motorTorque);
 		Assert.Equal (39f, Wheel ("RR").motorTorque);
 		Assert.Equal (0f, Wheel ("FL").motorTorque);
-		Do ("mouse 3 0 up", "mouse -3 0 down");
+		Do ("mouse 20 20", "mouse 20 20 up");
+		Assert.Equal (0f, Wheel ("RL").motorTorque);
+		Do ("mouse -3 0 down");
 		foreach (string corner in new[] { "FL", "FR", "RL", "RR" }) {
 			Assert.Equal (90f, Wheel (corner).brakeTorque);
 		}
@@ -38,11 +40,14 @@ public class CarTests : Scene {
 	}
 
 	[Fact]
-	public void FourWheelDriveDrivesTheFrontToo () {
-		Drive (RuntimePlatform.OSXEditor);
-		Do ("pref fourwheeldrive 1", "press Controller replayBtn", "wait 0.1", "press Controller hideHelpScreen", "mouse 3 0 down");
+	public void FourWheelDriveDrivesTheFrontTooAndBrakingCutsIt () {
+		Drive (RuntimePlatform.Android);
+		Do ("pref fourwheeldrive 1", "press Controller replayBtn", "wait 0.1", "press Controller hideHelpScreen", "touch 3 0 began", "wait 1.5");
 		Assert.Equal (39f, Wheel ("FL").motorTorque);
 		Assert.Equal (39f, Wheel ("FR").motorTorque);
+		Do ("touch -3 0 began");
+		Assert.Equal (90f, Wheel ("FL").brakeTorque);
+		Assert.Equal (0f, Wheel ("FL").motorTorque);
 	}
 
 	[Fact]

@@ -87,6 +87,8 @@ public class GamePlayTests : Scene {
 		Assert.True (AudioListener.pause);
 		Do ("press Controller resumeBtn");
 		Assert.Equal (1f, Time.timeScale);
+		Do ("wait 0.2");
+		Assert.True (At ("DialogBox").x < -7f);
 		Do ("wait 2");
 		Assert.False (AudioListener.pause);
 		Assert.Equal (-8f, At ("DialogBox").x, 3);

@@ -72,6 +72,19 @@ public class LevelTests : Scene {
 		Assert.Equal (z, turned.z, 2);
 	}
 
+	[Theory]
+	[InlineData (Rotate.x, 0, 30, 0, 4, 30, 0)]
+	[InlineData (Rotate.z, 30, 30, 0, 30, 30, 4)]
+	public void OneAxisModesLeaveTheOtherAnglesAlone (Rotate mode, float fromX, float fromY, float fromZ, float x, float y, float z) {
+		Load (2, level: 4);
+		Get<HurderlsManager> ("Hurdle").isRotate = mode;
+		Do ("turn Hurdle " + fromX + " " + fromY + " " + fromZ, "wait 0.0333");
+		Vector3 turned = Obj ("Hurdle").transform.localEulerAngles;
+		Assert.Equal (x, turned.x, 2);
+		Assert.Equal (y, turned.y, 2);
+		Assert.Equal (z, turned.z, 2);
+	}
+
 	[Fact]
 	public void J20_FireBurnsInCyclesWithTheColliderHalfASecondLate () {
 		Load (2, level: 4);
