@@ -59,26 +59,13 @@ public class LevelTests : Scene {
 	[InlineData (Rotate.Down, 0, 357.5f, 0)]
 	[InlineData (Rotate.Left, 357.5f, 0, 0)]
 	[InlineData (Rotate.Right, 2.5f, 0, 0)]
-	[InlineData (Rotate.x, 4, 0, 0)]
+	[InlineData (Rotate.x, 4, 30, 0, "0 30 0")]
 	[InlineData (Rotate.y, 0, 4, 0)]
-	[InlineData (Rotate.z, 0, 0, 4)]
-	public void EachRotateModeTurnsTheHurdleAsWritten (Rotate mode, float x, float y, float z) {
+	[InlineData (Rotate.z, 30, 30, 4, "30 30 0")]
+	public void EachRotateModeTurnsTheHurdleAsWritten (Rotate mode, float x, float y, float z, string from = "0 0 0") {
 		Load (2, level: 4);
 		Get<HurderlsManager> ("Hurdle").isRotate = mode;
-		Do ("turn Hurdle 0 0 0", "wait 0.0333");
-		Vector3 turned = Obj ("Hurdle").transform.localEulerAngles;
-		Assert.Equal (x, turned.x, 2);
-		Assert.Equal (y, turned.y, 2);
-		Assert.Equal (z, turned.z, 2);
-	}
-
-	[Theory]
-	[InlineData (Rotate.x, 0, 30, 0, 4, 30, 0)]
-	[InlineData (Rotate.z, 30, 30, 0, 30, 30, 4)]
-	public void OneAxisModesLeaveTheOtherAnglesAlone (Rotate mode, float fromX, float fromY, float fromZ, float x, float y, float z) {
-		Load (2, level: 4);
-		Get<HurderlsManager> ("Hurdle").isRotate = mode;
-		Do ("turn Hurdle " + fromX + " " + fromY + " " + fromZ, "wait 0.0333");
+		Do ("turn Hurdle " + from, "wait 0.0333");
 		Vector3 turned = Obj ("Hurdle").transform.localEulerAngles;
 		Assert.Equal (x, turned.x, 2);
 		Assert.Equal (y, turned.y, 2);
