@@ -45,7 +45,7 @@ public class CarController : MonoBehaviour {
 	
 	private bool reachedMaxRotation;
 	private bool isMouseUp;
-	private int platform;
+	private RuntimePlatform platform;
 	private RaycastHit hitt;
 	public int i=0;
 
@@ -74,9 +74,9 @@ public class CarController : MonoBehaviour {
         isForwardGear = true;
 		apply_gas = false;
 		apply_brakes = false;
-		// Platform codes are compared as ints below: 0 and 7 take the mouse path, all others the
-		// touch path; 8 and 11 also clear pedals when no finger is down.
-		platform = (int)Application.platform;
+		// The OSX and Windows editors take the mouse path, all others the touch path; iPhone and
+		// Android also clear pedals when no finger is down.
+		platform = Application.platform;
 		
 		carscript = (CarController)transform.GetComponent("CarController");
 		flag = false;
@@ -151,7 +151,7 @@ public class CarController : MonoBehaviour {
             int tCount = Input.touchCount;
             if (tCount == 0)
             {
-                if (platform == 11 || platform == 8)
+                if (platform == RuntimePlatform.Android || platform == RuntimePlatform.IPhonePlayer)
                 {
                     power = 0;
                     brake = 0;
@@ -160,7 +160,7 @@ public class CarController : MonoBehaviour {
                 }
             }
             touchDown = false;
-            if (platform == 0 || platform == 7)
+            if (platform == RuntimePlatform.OSXEditor || platform == RuntimePlatform.WindowsEditor)
             {
                 ray = hcamera.ScreenPointToRay(Input.mousePosition);
                 // A pedal is let go wherever the button is released, on it or off it.
