@@ -327,8 +327,8 @@ public class Controller: MonoBehaviour
 
 	IEnumerator CheckTaskCompletion ()
 	{
-		Vector3 frontWheelV = new Vector3 (frontWheel.transform.position.x, frontWheel.transform.position.y, frontWheel.transform.position.z);
-		Vector3 rareWheelV = new Vector3 (rareWheel.transform.position.x, rareWheel.transform.position.y, rareWheel.transform.position.z);
+		Vector3 frontWheelV = frontWheel.transform.position;
+		Vector3 rareWheelV = rareWheel.transform.position;
 		if (!GameManager.Instance.isTheifCaught && GameManager.Instance.countingStatus) {
 			// Both wheels must be inside the zone's world-space box, so merely touching it does
 			// not count.

@@ -51,7 +51,7 @@ public class SandLoader : MonoBehaviour
     {
         // FindGameObjectsWithTag returns only active objects, so the markers are collected before
         // they are hidden. If none are found, the level counts as won right away.
-        Sands = (GameObject[])GameObject.FindGameObjectsWithTag("sandLevel");
+        Sands = GameObject.FindGameObjectsWithTag("sandLevel");
         countComplete = true;
 
         foreach (GameObject ss in Sands)
