@@ -117,13 +117,13 @@ public class CarController : MonoBehaviour {
 	/// Shows or hides the pedals and gear controls; Update ignores input until this is called with
 	/// true.
 	/// </summary>
-	public void isGameStarted (bool str)
+	public void isGameStarted (bool started)
 	{
-		isGameStart = str;
-		gas.SetActive(str);
-		breakpad.SetActive(str);
-		gear.SetActive(str);
-        gear_base.SetActive(str);
+		isGameStart = started;
+		gas.SetActive(started);
+		breakpad.SetActive(started);
+		gear.SetActive(started);
+        gear_base.SetActive(started);
 	}
 	
 	void Update ()

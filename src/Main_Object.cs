@@ -5,7 +5,7 @@ using UnityEngine;
 /// tints the car in the chosen colour.
 /// </summary>
 public class Main_Object: MonoBehaviour {
-    private GameObject setFinishPoint;
+    private GameObject finishPoint;
     private int randomPos;
 
 	public GameObject CarBody;
@@ -16,39 +16,39 @@ public class Main_Object: MonoBehaviour {
 	void Start () {
          // Find returns null when no active object has this name, and the level branches below
          // would then throw.
-         setFinishPoint = GameObject.Find("FinishPeak");
+         finishPoint = GameObject.Find("FinishPeak");
 
         // Only levels 1 to 6 move the marker, and any other level leaves it where the scene placed
         // it. Every level uses height 3, depth -17 and the same rotation, so only x differs.
         if (GameManager.Instance.currentLevel == 1)
         {
-            setFinishPoint.transform.localPosition = new Vector3(332.31f, 3, -17);
-            setFinishPoint.transform.localRotation = Quaternion.Euler(270, 0, 0);
+            finishPoint.transform.localPosition = new Vector3(332.31f, 3, -17);
+            finishPoint.transform.localRotation = Quaternion.Euler(270, 0, 0);
         }
         else if (GameManager.Instance.currentLevel == 2)
         {
-            setFinishPoint.transform.localPosition = new Vector3(230.2f, 3, -17);
-            setFinishPoint.transform.localRotation = Quaternion.Euler(270, 0, 0);
+            finishPoint.transform.localPosition = new Vector3(230.2f, 3, -17);
+            finishPoint.transform.localRotation = Quaternion.Euler(270, 0, 0);
         }
         else if (GameManager.Instance.currentLevel == 3)
         {
-            setFinishPoint.transform.localPosition = new Vector3(139.9f, 3, -17);
-            setFinishPoint.transform.localRotation = Quaternion.Euler(270, 0, 0);
+            finishPoint.transform.localPosition = new Vector3(139.9f, 3, -17);
+            finishPoint.transform.localRotation = Quaternion.Euler(270, 0, 0);
         }
         else if (GameManager.Instance.currentLevel == 4)
         {
-            setFinishPoint.transform.localPosition = new Vector3(-93.5f, 3, -17);
-            setFinishPoint.transform.localRotation = Quaternion.Euler(270, 0, 0);
+            finishPoint.transform.localPosition = new Vector3(-93.5f, 3, -17);
+            finishPoint.transform.localRotation = Quaternion.Euler(270, 0, 0);
         }
         else if (GameManager.Instance.currentLevel == 5)
         {
-            setFinishPoint.transform.localPosition = new Vector3(-270.8f, 3, -17);
-            setFinishPoint.transform.localRotation = Quaternion.Euler(270, 0, 0);
+            finishPoint.transform.localPosition = new Vector3(-270.8f, 3, -17);
+            finishPoint.transform.localRotation = Quaternion.Euler(270, 0, 0);
         }
         else if (GameManager.Instance.currentLevel == 6)
         {
-            setFinishPoint.transform.localPosition = new Vector3(-634f, 3, -17);
-            setFinishPoint.transform.localRotation = Quaternion.Euler(270, 0, 0);
+            finishPoint.transform.localPosition = new Vector3(-634f, 3, -17);
+            finishPoint.transform.localRotation = Quaternion.Euler(270, 0, 0);
         }
 
 
