@@ -16,7 +16,7 @@ public class CarTests : Scene {
 	}
 
 	[Fact]
-	public void J13_MousePedalsDriveBrakeAndShiftGear () {
+	public void MousePedalsDriveBrakeAndShiftGear () {
 		Drive (RuntimePlatform.WindowsEditor);
 		Do ("mouse 3 0 down", "wait 0.1");
 		Assert.Equal (39f, Wheel ("RL").motorTorque);
@@ -51,7 +51,7 @@ public class CarTests : Scene {
 	}
 
 	[Fact]
-	public void J14_TouchPedalsHoldGasRaisePitchAndLightTheBrakes () {
+	public void TouchPedalsHoldGasRaisePitchAndLightTheBrakes () {
 		Drive (RuntimePlatform.Android);
 		Do ("touch 3 0 began", "wait 1.5");
 		Assert.Equal (39f, Wheel ("RL").motorTorque);
@@ -69,7 +69,7 @@ public class CarTests : Scene {
 	}
 
 	[Fact]
-	public void J15_SteerOrTiltTurnsTheFrontWheelsAndDisks () {
+	public void SteerOrTiltTurnsTheFrontWheelsAndDisks () {
 		Drive (RuntimePlatform.WindowsEditor);
 		Get<CarController> ("Player").steer = 12;
 		Wheel ("RL").rpm = 60;
@@ -83,7 +83,7 @@ public class CarTests : Scene {
 	}
 
 	[Fact]
-	public void J16_MessagesShowThePedalsHoldTheBrakesAndStopInput () {
+	public void MessagesShowThePedalsHoldTheBrakesAndStopInput () {
 		Drive (RuntimePlatform.WindowsEditor);
 		Do ("press Player isGameStarted false");
 		Assert.False (Obj ("Gas").activeSelf || Obj ("Break").activeSelf || Obj ("Gearlevel").activeSelf || Obj ("Gear_Base").activeSelf);
@@ -99,7 +99,7 @@ public class CarTests : Scene {
 	}
 
 	[Fact]
-	public void J17_IdleSoundLoopsFromTwoSecondsAfterLoad () {
+	public void IdleSoundLoopsFromTwoSecondsAfterLoad () {
 		Load (2);
 		Do ("wait 1.8");
 		Assert.Equal ("Car Idle", Idle.clip.name);

@@ -18,7 +18,7 @@ public class GamePlayTests : Scene {
 	}
 
 	[Fact]
-	public void J4_LevelSetupMovesTheFinishAndPaintsTheCar () {
+	public void LevelSetupMovesTheFinishAndPaintsTheCar () {
 		Load (2, level: 3, color: 4);
 		Assert.Equal (139.9f, At ("FinishPeak").x, 3);
 		Assert.Contains ("_MainColor=RGBA(113, 201, 41, 255)", Get<Renderer> ("CarWingReflection").material.ToString ());
@@ -27,7 +27,7 @@ public class GamePlayTests : Scene {
 	}
 
 	[Fact]
-	public void J5_TimedStartPlacesTheHudAndShowsTheLevelBanner () {
+	public void TimedStartPlacesTheHudAndShowsTheLevelBanner () {
 		Load (2, level: 2);
 		Assert.True (Get<Camera> ("Camera0").enabled);
 		Assert.False (Get<Camera> ("Camera1").enabled);
@@ -53,7 +53,7 @@ public class GamePlayTests : Scene {
 	}
 
 	[Fact]
-	public void J6_CountdownEndsInGameOverAndTheFuelSoundStartsOnce () {
+	public void CountdownEndsInGameOverAndTheFuelSoundStartsOnce () {
 		Load (2);
 		Do ("wait 149.5");
 		Assert.False (Playing ("FuelSound"));
@@ -75,7 +75,7 @@ public class GamePlayTests : Scene {
 	}
 
 	[Fact]
-	public void J7_PauseFreezesAndResumeRunsAgain () {
+	public void PauseFreezesAndResumeRunsAgain () {
 		Load (2);
 		Do ("press Controller pauseButton", "wait 0.6");
 		Assert.Equal (0f, Time.timeScale);
@@ -96,7 +96,7 @@ public class GamePlayTests : Scene {
 	}
 
 	[Fact]
-	public void J8_CatchAndDeliverWinsTheLevel () {
+	public void CatchAndDeliverWinsTheLevel () {
 		Load (2, level: 2);
 		Do ("place Player 0 0 60", "wait 0.1");
 		Assert.True (Obj ("Level").activeSelf);
@@ -128,7 +128,7 @@ public class GamePlayTests : Scene {
 	}
 
 	[Fact]
-	public void J9_ThreeBoxesRestartTheCountdown () {
+	public void ThreeBoxesRestartTheCountdown () {
 		Load (2);
 		Do ("wait 100", "place Player 20 0 20", "wait 0.1");
 		Assert.False (Obj ("Box1").activeSelf);
@@ -146,7 +146,7 @@ public class GamePlayTests : Scene {
 	}
 
 	[Fact]
-	public void J10_HelpScreenStartsTheCar () {
+	public void HelpScreenStartsTheCar () {
 		Application.platform = RuntimePlatform.WindowsEditor;
 		Load (2);
 		Do ("mouse 3 0 down", "wait 0.1");
@@ -165,7 +165,7 @@ public class GamePlayTests : Scene {
 	}
 
 	[Fact]
-	public void J11_DashboardButtonsSetTheFlagsAndSwapTheCamera () {
+	public void DashboardButtonsSetTheFlagsAndSwapTheCamera () {
 		Load (2);
 		Do ("press Controller AccelDown", "press Controller BreakDown");
 		Assert.True (Control.isAccelEnabled && Control.isBreakEnabled);
@@ -185,7 +185,7 @@ public class GamePlayTests : Scene {
 	}
 
 	[Fact]
-	public void J12_DialogButtonsLeaveReplayOrGoOn () {
+	public void DialogButtonsLeaveReplayOrGoOn () {
 		Load (2, level: 2);
 		CatchAndDeliver ();
 		Do ("press Controller replayBtn", "wait 0.1");

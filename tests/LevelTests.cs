@@ -9,7 +9,7 @@ public class LevelTests : Scene {
 	}
 
 	[Fact]
-	public void J18_TrafficCarDrivesItsRouteAndWrapsAndOnlyTheCurrentTargetCounts () {
+	public void TrafficCarDrivesItsRouteAndWrapsAndOnlyTheCurrentTargetCounts () {
 		Load (2);
 		Obj ("Target3").SetActive (true);
 		Do ("place Target3 -40 0 15", "wait 2");
@@ -40,7 +40,7 @@ public class LevelTests : Scene {
 	}
 
 	[Fact]
-	public void J19_HurdleLoopsBetweenItsPointsAndThePendulumSwings () {
+	public void HurdleLoopsBetweenItsPointsAndThePendulumSwings () {
 		Load (2, level: 4);
 		Do ("wait 2");
 		Assert.InRange (Obj ("Hurdle").transform.localPosition.y, 0f, 0.3f);
@@ -73,7 +73,7 @@ public class LevelTests : Scene {
 	}
 
 	[Fact]
-	public void J20_FireBurnsInCyclesWithTheColliderHalfASecondLate () {
+	public void FireBurnsInCyclesWithTheColliderHalfASecondLate () {
 		Load (2, level: 4);
 		ParticleSystem flames = Get<ParticleSystem> ("Fire");
 		Collider hazard = Get<Collider> ("Fire");
@@ -93,14 +93,14 @@ public class LevelTests : Scene {
 	}
 
 	[Fact]
-	public void J21_SpeedometerShowsTheSpeedTimesThreeRoundedUp () {
+	public void SpeedometerShowsTheSpeedTimesThreeRoundedUp () {
 		Load (2);
 		Do ("push Player 4.1 0 0", "wait 0.1");
 		Assert.Equal ("13", Get<tk2dTextMesh> ("SpeedText").text);
 	}
 
 	[Fact]
-	public void J22_ZoomPulseGrowsToTwoAndBack () {
+	public void ZoomPulseGrowsToTwoAndBack () {
 		Load (2);
 		Do ("wait 0.4");
 		Assert.InRange (Obj ("ZoomPulse").transform.localScale.x, 1.85f, 2f);
@@ -109,7 +109,7 @@ public class LevelTests : Scene {
 	}
 
 	[Fact]
-	public void J23_J24_TextureIsSwappedAndTheFreeAdShownOnce () {
+	public void TextureIsSwappedAndTheFreeAdShownOnce () {
 		Load (2);
 		Do ("wait 1");
 		Assert.Equal ("NewPoster", Get<Renderer> ("Billboard").material.mainTexture.name);
@@ -117,7 +117,7 @@ public class LevelTests : Scene {
 	}
 
 	[Fact]
-	public void J25_DeliveringEverySandMarkerWinsTheLevel () {
+	public void DeliveringEverySandMarkerWinsTheLevel () {
 		Load (4);
 		Do ("wait 1.5");
 		Assert.False (Obj ("Sand1").activeSelf);

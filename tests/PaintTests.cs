@@ -10,7 +10,7 @@ public class PaintTests : Scene {
 	}
 
 	[Fact]
-	public void J1_PaintColoursTheFourPartsAndKeepsTheChoice () {
+	public void PaintColoursTheFourPartsAndKeepsTheChoice () {
 		Load (3);
 		Do ("press CarColor CarPaint 2");
 		foreach (string part in Parts) {
@@ -20,7 +20,7 @@ public class PaintTests : Scene {
 	}
 
 	[Fact]
-	public void J2_PlayGrowsTheBarThenLoadsTheGame () {
+	public void PlayGrowsTheBarThenLoadsTheGame () {
 		Load (3);
 		Do ("press CarColor PlayBtn");
 		Assert.False (Obj ("Camera3d").activeSelf);
@@ -42,7 +42,7 @@ public class PaintTests : Scene {
 	}
 
 	[Fact]
-	public void J3_BackLoadsSceneOneAndEscapeSceneZero () {
+	public void BackLoadsSceneOneAndEscapeSceneZero () {
 		Load (3);
 		Do ("press CarColor BackButton", "wait 0.04");
 		Assert.Equal (1, Application.loadedLevel);
